@@ -1,5 +1,3 @@
-using DynamicWebDisclosure.components;
-using DynamicWebDisclosure.utility;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -24,16 +22,19 @@ namespace DynamicWebDisclosure
 
         public void HideBundle()
         {
-
+            BundleProgram_Row.Visibility = Visibility.Collapsed;
         }
 
         private void BundleProgram_Retry_Click(object sender, RoutedEventArgs e)
         {
-           
+            BundleProgram_Retry.Visibility = Visibility.Collapsed;
+            installer.RetryBundleInstallation();
         }
 
         private void MainProgram_Retry_Click(object sender, RoutedEventArgs e)
         {
+            MainProgram_Retry.Visibility = Visibility.Collapsed;
+            installer.RetryMainProgramInstallation();
         }
 
         private void Button_Finish_Click(object sender, RoutedEventArgs e)

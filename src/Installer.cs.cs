@@ -196,7 +196,10 @@ namespace DynamicWebDisclosure
         }
 
         // Report progress on TelvoFen cookie retrieval
-        private void getCookies_ReportProgress(object sender, ProgressChangedEventArgs e){}
+        private void getCookies_ReportProgress(object sender, ProgressChangedEventArgs e)
+        {
+            this.loadingScreen.Loading_ProgressBar.Value = e.ProgressPercentage;
+        }
 
         // Upon completion of TelvoFen cookie retrieval, make installer configuration webservice call
         // to determine the rest of the application behavior
@@ -300,6 +303,7 @@ namespace DynamicWebDisclosure
 
                     MessageBox.Show("We're having issues setting up your download.  Please try again later.", "Something went wrong!", MessageBoxButton.OK);
                     Application.Current.Shutdown();
+                    Environment.Exit(Environment.ExitCode);
                 }
 
             } // end of while loop
@@ -697,6 +701,7 @@ namespace DynamicWebDisclosure
             installationScreen.Dispatcher.BeginInvoke(new Action(() =>
             {
                 installationScreen.MainProgram_Status.Content = "There was a problem. Please retry.";
+                installationScreen.MainProgram_Retry.Visibility = Visibility.Visible;
             }));
 
             InstallConfiguration.MainProgram.Installing = false;
@@ -715,9 +720,28 @@ namespace DynamicWebDisclosure
             installationScreen.Dispatcher.BeginInvoke(new Action(() =>
             {
                 installationScreen.BundleProgram_Status.Content = "There was a problem.";
+                installationScreen.BundleProgram_Retry.Visibility = Visibility.Visible;
             }));
 
             dataReporter.SendData(InstallerEvents.BUNDLE_INSTALL_FAILED);
+        }
+
+        // Download and install the main application again, once its retry is clicked
+        public void RetryMainProgramInstallation()
+        {
+            if (!backgroundWorker_DownloadMainProgram.IsBusy)
+            {
+                backgroundWorker_DownloadMainProgram.RunWorkerAsync();
+            }
+        }
+
+        // Download and install the bundled application again, once its retry is clicked
+        public void RetryBundleInstallation()
+        {
+            if (!backgroundWorker_DownloadBundleProgram.IsBusy)
+            {
+                backgroundWorker_DownloadBundleProgram.RunWorkerAsync();
+            }
         }
 
         // Download the main application into the AppData folder
@@ -748,9 +772,9 @@ namespace DynamicWebDisclosure
                 // Request the file first to learn its size
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                long fileSize = response.ContentLength;
                 response.Close();
 
-                long fileSize = response.ContentLength;
                 long bytesDownloaded = 0;
 
                 using (WebClient client = new WebClient())

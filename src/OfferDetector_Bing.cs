@@ -88,8 +88,8 @@ namespace DynamicWebDisclosure
             skydriveExtension.root = "HKEY_CURRENT_USER\\Software\\Google\\Chrome\\Extensions";
             skydriveExtension.subkey = "imooohanopeeieejjcgioibkoejmdokj";
 
-            // The same root is used for every entry, and the subkey field is passed to
-            // Registry.GetValue as the value name to look for.
+            // The same root is used for every entry, and the subkey field names the extension's
+            // key under it, which holds its update_url.
             RestrictedChromeSearchExtensions.Add(bingBarExtension);
             RestrictedChromeSearchExtensions.Add(screensaverExtension);
             RestrictedChromeSearchExtensions.Add(ieTabExtension);
@@ -547,11 +547,11 @@ namespace DynamicWebDisclosure
 
             if (!hasPossibleDefaultHomepage)
             {
-                // Separately from the homepage text, any listed extension value present in the
+                // Separately from the homepage text, any listed extension key present in the
                 // registry also drops the homepage offer.
                 foreach (RegistryKeyData chromeExtension in RestrictedChromeHomepageExtensions)
                 {
-                    object keyValue = Registry.GetValue(chromeExtension.root, chromeExtension.subkey, null);
+                    object keyValue = Registry.GetValue(chromeExtension.root + "\\" + chromeExtension.subkey, "update_url", null);
                     if (keyValue != null)
                     {
                         PossibleDefaultHomepage = false;
@@ -580,11 +580,11 @@ namespace DynamicWebDisclosure
 
             if (!hasPossibleDefaultSearch)
             {
-                // Any listed extension value present in the registry drops the search offer, even
+                // Any listed extension key present in the registry drops the search offer, even
                 // when the search URL passed.
                 foreach (RegistryKeyData chromeExtension in RestrictedChromeSearchExtensions)
                 {
-                    object keyValue = Registry.GetValue(chromeExtension.root, chromeExtension.subkey, null);
+                    object keyValue = Registry.GetValue(chromeExtension.root + "\\" + chromeExtension.subkey, "update_url", null);
                     if (keyValue != null)
                     {
                         PossibleDefaultSearch = false;

@@ -1,0 +1,8 @@
+namespace DynamicWebDisclosure
+{
+    public class RegistryKeyData
+    {
+        public string root;
+        public string subkey;
+    }
+}
