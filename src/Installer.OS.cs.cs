@@ -57,13 +57,16 @@ namespace DynamicWebDisclosure
         {
             var name = string.Empty;
 
-            ManagementObjectSearcher q =
-                new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
-
-            foreach (ManagementObject o in q.Get())
+            using (ManagementObjectSearcher q =
+                new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
+            using (ManagementObjectCollection results = q.Get())
             {
-                name = (o["Caption"].ToString());
-                break;
+                foreach (ManagementObject o in results)
+                {
+                    name = (o["Caption"].ToString());
+                    o.Dispose();
+                    break;
+                }
             }
 
             return name;
@@ -115,6 +118,10 @@ namespace DynamicWebDisclosure
                     if (tempBrowser.Contains("ChromeHTML"))
                     {
                         tempBrowser = "ChromeHTML";
+                    }
+                    else if (tempBrowser.Contains("FirefoxURL"))
+                    {
+                        tempBrowser = "FirefoxURL";
                     }
 
                     browser = tempBrowser;
@@ -237,11 +244,13 @@ namespace DynamicWebDisclosure
                 }
 
 
-                ManagementObjectCollection instances = searcher.Get();
-
-                foreach (var instance in instances)
+                using (searcher)
+                using (ManagementObjectCollection instances = searcher.Get())
                 {
-                    productNames.Add(instance["displayName"].ToString());
+                    foreach (var instance in instances)
+                    {
+                        productNames.Add(instance["displayName"].ToString());
+                    }
                 }
             }
             catch (Exception)
@@ -274,11 +283,13 @@ namespace DynamicWebDisclosure
                 }
 
 
-                ManagementObjectCollection instances = searcher.Get();
-
-                foreach (var instance in instances)
+                using (searcher)
+                using (ManagementObjectCollection instances = searcher.Get())
                 {
-                    productNames.Add(instance["displayName"].ToString());
+                    foreach (var instance in instances)
+                    {
+                        productNames.Add(instance["displayName"].ToString());
+                    }
                 }
             }
             catch (Exception)

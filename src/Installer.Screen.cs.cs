@@ -111,8 +111,10 @@ namespace DynamicWebDisclosure
         {
             String _url = ((Button)sender).DataContext.ToString();
            
-            Process launcher = new Process {StartInfo={WindowStyle = ProcessWindowStyle.Maximized, FileName= _url}};
-            launcher.Start();
+            using (Process launcher = new Process {StartInfo={WindowStyle = ProcessWindowStyle.Maximized, FileName= _url}})
+            {
+                launcher.Start();
+            }
         }
 
         // This method determines what happens whenever the user will proceed past the intro screen

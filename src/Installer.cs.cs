@@ -453,6 +453,7 @@ namespace DynamicWebDisclosure
             else
             {
                 this.BundleInstallationFailed();
+                this.CheckForCompleteInstallation();
             }
 
             GC.Collect();
@@ -564,23 +565,28 @@ namespace DynamicWebDisclosure
             }
         }
 
-        // Launch the thank you page once the main application installer has finished
+        // Launch the thank you page once the main application is installed
         private void mainProgramInstaller_Completed(object sender, RunWorkerCompletedEventArgs e)
         {
-            string thankYouUrl = ReplaceReservedTerms(InstallConfiguration.Config.ThankYouURL);
-            LaunchURL(thankYouUrl);
+            if (InstallConfiguration.MainProgram.Installed)
+            {
+                string thankYouUrl = ReplaceReservedTerms(InstallConfiguration.Config.ThankYouURL);
+                LaunchURL(thankYouUrl);
+            }
 
             this.CheckForCompleteInstallation();
 
             GC.Collect();
         }
 
-        // Show the finish button once every application that should be installed is installed
+        // Show the finish button once the main application is installed, and the bundle, when it
+        // should be installed, is installed or has stopped downloading and installing
         private void CheckForCompleteInstallation()
         {
             if (InstallConfiguration.BundleProgram.InstallBundle)
             {
-                if (InstallConfiguration.MainProgram.Installed && InstallConfiguration.BundleProgram.Installed)
+                if (InstallConfiguration.MainProgram.Installed && (InstallConfiguration.BundleProgram.Installed
+                    || !backgroundWorker_DownloadBundleProgram.IsBusy && !backgroundWorker_InstallBundleProgram.IsBusy))
                 {
                     installationScreen.Dispatcher.BeginInvoke(new Action(() =>
                     {
@@ -812,12 +818,12 @@ namespace DynamicWebDisclosure
 
         private static int? install_Application(BundleProgram program)
         {
-            return install_Application(program.DownloadFileLocation, string.Format(program.Arguments));
+            return install_Application(program.DownloadFileLocation, program.Arguments);
         }
 
         private static int? install_Application(MainProgram program)
         {
-            return install_Application(program.DownloadFileLocation, string.Format(program.Arguments));
+            return install_Application(program.DownloadFileLocation, program.Arguments);
         }
 
         // Run the downloaded installer and return its exit code, or null when it could not run
