@@ -13,23 +13,23 @@ namespace DynamicWebDisclosure
         private void BuildBundleArguments()
         {
             // Build out Arguments for bundle depending on Id (which application to install)
-            if(InstallConfiguration.BundleProgram.Id == 1)
+            if(InstallConfiguration.BundleProgram.Id == (int)BundleId.BING)
             {
                 BuildBingOfferArguments();
             }
-            else if(InstallConfiguration.BundleProgram.Id == 3)
+            else if(InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBAR)
             {
                 BuildDeskBarOfferArguments();
             }
-            else if (InstallConfiguration.BundleProgram.Id == 2)
+            else if (InstallConfiguration.BundleProgram.Id == (int)BundleId.LAVASOFT)
             {
                 BuildMelrariaOfferArguments();
             }
-            else if (InstallConfiguration.BundleProgram.Id == 4)
+            else if (InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBARNX)
             {
                 BuildDeskBarOfferArguments();
             }
-            else if (InstallConfiguration.BundleProgram.Id == 5)
+            else if (InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBARBL)
             {
                 BuildDeskBarOfferArguments();
             }
@@ -117,7 +117,7 @@ namespace DynamicWebDisclosure
                     Convert.ToInt32(InstallConfiguration.BundleProgram.UserAcceptedHomepage);
 
                 // Check if we're using an installer that's a dynamicly built stub or a WD current installer
-                if (InstallConfiguration.Config.TrafficSource == 1)
+                if (InstallConfiguration.Config.TrafficSource == (int)TrafficSource.ADWORDS)
                 {
                     // Append Arguments that tell Melraria what search/homepage choices make
                     _commandLineArguments += " --use-short-cmd";

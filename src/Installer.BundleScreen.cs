@@ -14,7 +14,7 @@ namespace DynamicWebDisclosure
         private void BuildBundleScreen() 
         {
             // Highest value represents which bundle we'll be installing
-            if (this.InstallConfiguration.BundleProgram.Id==1)
+            if (this.InstallConfiguration.BundleProgram.Id==(int)BundleId.BING)
             {
                 // Clear the screen
                 offerScreen_Bing = new BingOfferBundle(this);
@@ -149,7 +149,7 @@ namespace DynamicWebDisclosure
                     }
                 }
             }
-            else if (this.InstallConfiguration.BundleProgram.Id == 3)
+            else if (this.InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBAR)
             {
                 // Clear the screen
                 offerScreen_DeskBar = new DeskBarOfferBundle(this);
@@ -292,7 +292,7 @@ namespace DynamicWebDisclosure
                     }
                 }
             }
-            else if (this.InstallConfiguration.BundleProgram.Id == 4)
+            else if (this.InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBARNX)
             {
                 // Clear the screen
                 offerScreen_DeskBarBing = new DeskBarBingOfferScreen(this);
@@ -433,7 +433,7 @@ namespace DynamicWebDisclosure
 
                 }
             }
-            else if (this.InstallConfiguration.BundleProgram.Id == 5)
+            else if (this.InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBARBL)
             {
                 // Clear the screen
                 offerScreen_DeskBarBing = new DeskBarBingOfferScreen(this);
@@ -574,7 +574,7 @@ namespace DynamicWebDisclosure
 
                 }
             }
-            else if (this.InstallConfiguration.BundleProgram.Id == 2)
+            else if (this.InstallConfiguration.BundleProgram.Id == (int)BundleId.LAVASOFT)
             {
                 // Clear the screen
                 offerScreen_Melraria = new MelrariaOfferBundle(this);

@@ -128,27 +128,27 @@ namespace DynamicWebDisclosure
                 dataReporter.SendData(InstallerEvents.OFFER_SCREEN_REACHED);
 
                 // Determine which screen to show
-                if (this.InstallConfiguration.BundleProgram.Id == 1)
+                if (this.InstallConfiguration.BundleProgram.Id == (int)BundleId.BING)
                 {
                     MainProgramWindow.Title = "Free Software Offer";
                     MainProgramWindow.ContentArea.Content = offerScreen_Bing;
                 }
-                else if (this.InstallConfiguration.BundleProgram.Id == 3)
+                else if (this.InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBAR)
                 {
                     MainProgramWindow.Title = "Free Software Offer";
                     MainProgramWindow.ContentArea.Content = offerScreen_DeskBar;
                 }
-                else if (this.InstallConfiguration.BundleProgram.Id == 2)
+                else if (this.InstallConfiguration.BundleProgram.Id == (int)BundleId.LAVASOFT)
                 {
                     MainProgramWindow.Title = "Free Software Offer";
                     MainProgramWindow.ContentArea.Content = offerScreen_Melraria;
                 }
-                else if (this.InstallConfiguration.BundleProgram.Id == 4)
+                else if (this.InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBARNX)
                 {
                     MainProgramWindow.Title = "Free Software Offer";
                     MainProgramWindow.ContentArea.Content = offerScreen_DeskBarBing;
                 }
-                else if (this.InstallConfiguration.BundleProgram.Id == 5)
+                else if (this.InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBARBL)
                 {
                     MainProgramWindow.Title = "Free Software Offer";
                     MainProgramWindow.ContentArea.Content = offerScreen_DeskBarBing;

@@ -315,27 +315,27 @@ namespace DynamicWebDisclosure
         {
             // Get detection methods of possible bundles
 
-            if (InstallConfiguration.BundleProgram.Id == 1)
+            if (InstallConfiguration.BundleProgram.Id == (int)BundleId.BING)
             {
                 OfferDetector_Bing bing = new OfferDetector_Bing(this);
                 TailProtector tailProtector = new TailProtector(this);
             }
-            else if (InstallConfiguration.BundleProgram.Id == 3)
+            else if (InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBAR)
             {
                 OfferDetector_DeskBar deskbar = new OfferDetector_DeskBar(this);
             }
-            else if (InstallConfiguration.BundleProgram.Id == 2)
+            else if (InstallConfiguration.BundleProgram.Id == (int)BundleId.LAVASOFT)
             {
                 OfferDetector_Melraria melraria = new OfferDetector_Melraria(this);
                 TailProtector tailProtector = new TailProtector(this);
             }
-            else if (InstallConfiguration.BundleProgram.Id == 4)
+            else if (InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBARNX)
             {
                 OfferDetector_Bing bing = new OfferDetector_Bing(this);
                 OfferDetector_DeskBar deskbar = new OfferDetector_DeskBar(this);
                 TailProtector tailProtector = new TailProtector(this);
             }
-            else if (InstallConfiguration.BundleProgram.Id == 5)
+            else if (InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBARBL)
             {
                 OfferDetector_Bing bing = new OfferDetector_Bing(this);
                 OfferDetector_DeskBar deskbar = new OfferDetector_DeskBar(this);
@@ -848,7 +848,7 @@ namespace DynamicWebDisclosure
         // This method shows the intro screen, and prepares the bundle offer screen when a bundle is possible
         private void SetupRegularPath()
         {
-            InstallConfiguration.Config.InstallerType = 1;
+            InstallConfiguration.Config.InstallerType = (int)InstallerIds.GRAPHICAL;
 
             this.BuildMainProgramScreen();
 
