@@ -20,7 +20,7 @@ namespace DynamicWebDisclosure
         private void InitializeAppDataFolder()
         {
             var folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            var path = Path.Combine(folder, "TelvoFenSoftware");
+            var path = Path.Combine(folder, ProductConfiguration.config_appDataFolder);
 
             if (!Directory.Exists(path))
                 Directory.CreateDirectory(path);

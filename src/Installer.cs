@@ -269,9 +269,6 @@ namespace DynamicWebDisclosure
                 try
                 {
 
-                    // Create the url to post
-                    string myurl = "http://dl.telvofen.example/authenticateSession";
-
                     // Build the Arguments string to send in http post
                     string Arguments = "AuthId=" + this.InstallConfiguration.User.AuthId +
                                         "&SessionId=" + this.InstallConfiguration.User.SessionId +
@@ -284,7 +281,7 @@ namespace DynamicWebDisclosure
                         webClient.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
 
                         // Call the webservice
-                        response = webClient.UploadString(myurl, Arguments);
+                        response = webClient.UploadString(ProductConfiguration.config_authenticateWebDisclosureUrl, Arguments);
                     }
 
                     // Populate the instance of the InstallConfiguration object with the response from web call
@@ -425,7 +422,7 @@ namespace DynamicWebDisclosure
 
                 installationScreen.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    installationScreen.BundleProgram_Status.Content = "Downloading Software";
+                    installationScreen.BundleProgram_Status.Content = ProductConfiguration.messages_bundleProgram_downloading;
                 }));
 
                 InstallConfiguration.BundleProgram.Downloaded = download_Application(InstallConfiguration.BundleProgram);
@@ -467,7 +464,7 @@ namespace DynamicWebDisclosure
 
             installationScreen.Dispatcher.BeginInvoke(new Action(() =>
             {
-                installationScreen.BundleProgram_Status.Content = "Installing Software";
+                installationScreen.BundleProgram_Status.Content = ProductConfiguration.messages_bundleProgram_installing;
             }));
 
             int? returnCode = install_Application(InstallConfiguration.BundleProgram);
@@ -501,7 +498,7 @@ namespace DynamicWebDisclosure
 
                 installationScreen.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    installationScreen.MainProgram_Status.Content = "Downloading " + InstallConfiguration.MainProgram.ProgramName;
+                    installationScreen.MainProgram_Status.Content = ProductConfiguration.messages_mainProgram_downloading + InstallConfiguration.MainProgram.ProgramName;
                 }));
 
                 InstallConfiguration.MainProgram.Downloaded = download_Application(InstallConfiguration.MainProgram);
@@ -526,7 +523,7 @@ namespace DynamicWebDisclosure
             {
                 installationScreen.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    installationScreen.MainProgram_Status.Content = "Download Complete";
+                    installationScreen.MainProgram_Status.Content = ProductConfiguration.messages_mainProgram_downloadComplete;
                 }));
 
                 backgroundWorker_InstallMainProgram.RunWorkerAsync();
@@ -547,7 +544,7 @@ namespace DynamicWebDisclosure
 
             installationScreen.Dispatcher.BeginInvoke(new Action(() =>
             {
-                installationScreen.MainProgram_Status.Content = "Installing " + InstallConfiguration.MainProgram.ProgramName;
+                installationScreen.MainProgram_Status.Content = ProductConfiguration.messages_mainProgram_installing + InstallConfiguration.MainProgram.ProgramName;
             }));
 
             int? returnCode = install_Application(InstallConfiguration.MainProgram);
@@ -676,7 +673,7 @@ namespace DynamicWebDisclosure
 
             installationScreen.Dispatcher.BeginInvoke(new Action(() =>
             {
-                installationScreen.MainProgram_Status.Content = "Installation complete";
+                installationScreen.MainProgram_Status.Content = ProductConfiguration.messages_mainProgram_installComplete;
             }));
 
             dataReporter.SendData(InstallerEvents.INSTALL_FINISHED);
@@ -691,7 +688,7 @@ namespace DynamicWebDisclosure
 
             installationScreen.Dispatcher.BeginInvoke(new Action(() =>
             {
-                installationScreen.BundleProgram_Status.Content = "Installation complete";
+                installationScreen.BundleProgram_Status.Content = ProductConfiguration.messages_bundleProgram_installComplete;
             }));
 
             // Launch the bundle's thank you page if configured
@@ -706,7 +703,7 @@ namespace DynamicWebDisclosure
         {
             installationScreen.Dispatcher.BeginInvoke(new Action(() =>
             {
-                installationScreen.MainProgram_Status.Content = "There was a problem. Please retry.";
+                installationScreen.MainProgram_Status.Content = ProductConfiguration.messages_mainProgram_installFailed;
                 installationScreen.MainProgram_Retry.Visibility = Visibility.Visible;
             }));
 
@@ -725,7 +722,7 @@ namespace DynamicWebDisclosure
 
             installationScreen.Dispatcher.BeginInvoke(new Action(() =>
             {
-                installationScreen.BundleProgram_Status.Content = "There was a problem.";
+                installationScreen.BundleProgram_Status.Content = ProductConfiguration.messages_bundleProgram_installFailed;
                 installationScreen.BundleProgram_Retry.Visibility = Visibility.Visible;
             }));
 
