@@ -69,9 +69,7 @@ namespace DynamicWebDisclosure
                     InstallConfiguration.BundleProgram.Campaign = "defaultError";
                 }
                 
-                String _dt = "SOURCE="+InstallConfiguration.BundleProgram.Campaign+" DSP="+_dap+" DHP="+_dhp+" COUNTRY="+InstallConfiguration.User.CountryCode;
-
-                InstallConfiguration.BundleProgram.Arguments = _dt;
+                InstallConfiguration.BundleProgram.Arguments = "SOURCE="+InstallConfiguration.BundleProgram.Campaign+" DSP="+_dap+" DHP="+_dhp+" COUNTRY="+InstallConfiguration.User.CountryCode;
             }
             else
             {

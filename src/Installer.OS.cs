@@ -258,9 +258,7 @@ namespace DynamicWebDisclosure
 
             }
 
-            var value = String.Join(",", productNames.ToArray());
-
-            return value;
+            return String.Join(",", productNames);
         }
 
         // This method detects Anti Spyware products on the users machine
@@ -297,9 +295,7 @@ namespace DynamicWebDisclosure
 
             }
 
-            var value = String.Join(",", productNames.ToArray());
-
-            return value;
+            return String.Join(",", productNames);
         }
 
         #endregion
@@ -395,7 +391,7 @@ namespace DynamicWebDisclosure
 
             tempString = System.Text.RegularExpressions.Regex.Replace(tempString, reservedTerm_WdValid, Convert.ToInt32(this.InstallConfiguration.Config.WebDisclosureValid).ToString());
 
-            tempString = System.Text.RegularExpressions.Regex.Replace(tempString, reservedTerm_TrafficSource, Convert.ToInt32(this.InstallConfiguration.Config.TrafficSource).ToString());
+            tempString = System.Text.RegularExpressions.Regex.Replace(tempString, reservedTerm_TrafficSource, this.InstallConfiguration.Config.TrafficSource.ToString());
 
             if (this.InstallConfiguration.Config.InstallerSessionId != null)
             {

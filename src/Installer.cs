@@ -165,7 +165,7 @@ namespace DynamicWebDisclosure
 
                     foreach (string c in temp_cookieArray)
                     {
-                        string[] cookieValues = c.ToString().Split('=');
+                        string[] cookieValues = c.Split('=');
 
                         if (cookieValues[0] == "sessionid")
                         {
@@ -228,7 +228,7 @@ namespace DynamicWebDisclosure
 
                     foreach (string c in temp_cookieArray)
                     {
-                        string[] cookieValues = c.ToString().Split('=');
+                        string[] cookieValues = c.Split('=');
 
                         if (cookieValues[0] == "sessionid")
                         {
@@ -314,29 +314,29 @@ namespace DynamicWebDisclosure
 
             if (InstallConfiguration.BundleProgram.Id == (int)BundleId.BING)
             {
-                OfferDetector_Bing bing = new OfferDetector_Bing(this);
-                TailProtector tailProtector = new TailProtector(this);
+                new OfferDetector_Bing(this);
+                new TailProtector(this);
             }
             else if (InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBAR)
             {
-                OfferDetector_DeskBar deskbar = new OfferDetector_DeskBar(this);
+                new OfferDetector_DeskBar(this);
             }
             else if (InstallConfiguration.BundleProgram.Id == (int)BundleId.LAVASOFT)
             {
-                OfferDetector_Melraria melraria = new OfferDetector_Melraria(this);
-                TailProtector tailProtector = new TailProtector(this);
+                new OfferDetector_Melraria(this);
+                new TailProtector(this);
             }
             else if (InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBARNX)
             {
-                OfferDetector_Bing bing = new OfferDetector_Bing(this);
-                OfferDetector_DeskBar deskbar = new OfferDetector_DeskBar(this);
-                TailProtector tailProtector = new TailProtector(this);
+                new OfferDetector_Bing(this);
+                new OfferDetector_DeskBar(this);
+                new TailProtector(this);
             }
             else if (InstallConfiguration.BundleProgram.Id == (int)BundleId.DESKBARBL)
             {
-                OfferDetector_Bing bing = new OfferDetector_Bing(this);
-                OfferDetector_DeskBar deskbar = new OfferDetector_DeskBar(this);
-                TailProtector tailProtector = new TailProtector(this);
+                new OfferDetector_Bing(this);
+                new OfferDetector_DeskBar(this);
+                new TailProtector(this);
             }
             else
             {
@@ -792,7 +792,7 @@ namespace DynamicWebDisclosure
                         fileStream.Write(buffer, 0, bytesRead);
                         bytesDownloaded += bytesRead;
 
-                        int percentage = (int)((double)bytesDownloaded / (double)fileSize * 100d);
+                        int percentage = (int)((double)bytesDownloaded / fileSize * 100d);
 
                         if (type == DownloadApplicationType.MAIN_PROGRAM)
                         {

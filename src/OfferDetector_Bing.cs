@@ -305,9 +305,7 @@ namespace DynamicWebDisclosure
 
             if (defaultHomepageKeyValue != null)
             {
-                string defaultHomepage = defaultHomepageKeyValue.ToString();
-
-                return defaultHomepage;
+                return defaultHomepageKeyValue.ToString();
             }
             else
             {
@@ -364,8 +362,7 @@ namespace DynamicWebDisclosure
         /// </summary>
         private void DetermineFirefoxBundleStatus()
         {
-            string firefoxPrefsFile = null;
-            firefoxPrefsFile = GetFirefoxPreferencesFile();
+            string firefoxPrefsFile = GetFirefoxPreferencesFile();
 
             if (firefoxPrefsFile != null)
             {
@@ -476,8 +473,7 @@ namespace DynamicWebDisclosure
         /// </summary>
         private void DetermineChromeBundleStatus()
         {
-            string chromePrefsFile = null;
-            chromePrefsFile = GetChromePreferencesFile();
+            string chromePrefsFile = GetChromePreferencesFile();
 
             if (chromePrefsFile != null)
             {
