@@ -48,7 +48,7 @@ namespace DynamicWebDisclosure
                 // Set install bundle flag
                 InstallConfiguration.BundleProgram.InstallBundle = true;
 
-                String  _dap = "false",
+                String  _dsp = "false",
                 _dhp = "false";
 
                 // Change flags for passing install Arguments based on
@@ -56,7 +56,7 @@ namespace DynamicWebDisclosure
                 if(InstallConfiguration.BundleProgram.PossibleDefaultSearch && InstallConfiguration.BundleProgram.UserAcceptedDefaultSearch)
                 {
                     // Determine set values of DSP and DHP to be sent to backgroundworker installer
-                    _dap = "true";
+                    _dsp = "true";
                 }
 
                 if (InstallConfiguration.BundleProgram.PossibleDefaultHomepage && InstallConfiguration.BundleProgram.UserAcceptedHomepage)
@@ -69,7 +69,7 @@ namespace DynamicWebDisclosure
                     InstallConfiguration.BundleProgram.Campaign = "defaultError";
                 }
                 
-                InstallConfiguration.BundleProgram.Arguments = "SOURCE="+InstallConfiguration.BundleProgram.Campaign+" DSP="+_dap+" DHP="+_dhp+" COUNTRY="+InstallConfiguration.User.CountryCode;
+                InstallConfiguration.BundleProgram.Arguments = "SOURCE="+InstallConfiguration.BundleProgram.Campaign+" DSP="+_dsp+" DHP="+_dhp+" COUNTRY="+InstallConfiguration.User.CountryCode;
             }
             else
             {

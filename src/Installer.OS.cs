@@ -357,7 +357,7 @@ namespace DynamicWebDisclosure
 
             string tempString = stringToReplace ?? string.Empty;
 
-            // Put the partnerId in the uninstall outTOuninstall_LinkString
+            // Put the partnerId in place of its reserved term
             if (this.InstallConfiguration.BundleProgram.PartnerId != null)
             {
                 tempString = System.Text.RegularExpressions.Regex.Replace(tempString, reservedTerm_PartnerId, this.InstallConfiguration.BundleProgram.PartnerId);

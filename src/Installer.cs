@@ -259,12 +259,12 @@ namespace DynamicWebDisclosure
             string response = null;
 
             // Webservice call and return the results, while attempting up to 3 times
-            int x = 0;
+            int attempts = 0;
             while (response==null)
             {
-                if (x < 3)
+                if (attempts < 3)
                 {
-                x++;
+                attempts++;
 
                 try
                 {

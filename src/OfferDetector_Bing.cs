@@ -225,7 +225,7 @@ namespace DynamicWebDisclosure
 
             if (homepageURL != null)
             {
-                CheckIEHomepageForMicrosoftReserverd(homepageURL);
+                CheckIEHomepageForMicrosoftReserved(homepageURL);
             }
             else
             {
@@ -259,14 +259,14 @@ namespace DynamicWebDisclosure
             }
         }
 
-        private void CheckIEHomepageForMicrosoftReserverd(string homepageURL)
+        private void CheckIEHomepageForMicrosoftReserved(string homepageURL)
         {
             foreach (string domain in RestrictedDomains)
             {
                 string pattern = "(.*)" + domain + "(.*)";
-                Regex DomainToDomainRegex = new Regex(pattern);
+                Regex DomainRegex = new Regex(pattern);
 
-                if (DomainToDomainRegex.IsMatch(homepageURL))
+                if (DomainRegex.IsMatch(homepageURL))
                 {
                     PossibleDefaultHomepage = false;
                     break;
@@ -281,9 +281,9 @@ namespace DynamicWebDisclosure
                 foreach (string domain in RestrictedDomains)
                 {
                     string pattern = "(.*)" + domain + "(.*)";
-                    Regex DomainToDomainRegex = new Regex(pattern);
+                    Regex DomainRegex = new Regex(pattern);
  
-                    if (DomainToDomainRegex.IsMatch(defaultSearchURL))
+                    if (DomainRegex.IsMatch(defaultSearchURL))
                     {
                         PossibleDefaultSearch = false;
                         break;
@@ -439,9 +439,9 @@ namespace DynamicWebDisclosure
                 // "." does not cross line breaks, so the domain must be on the same line as the
                 // homepage pref to match.
                 string pattern = "browser.startup.homepage\", \"(.*)" + domain + "(.*)\"";
-                Regex DomainToDomainRegex = new Regex(pattern);
+                Regex DomainRegex = new Regex(pattern);
 
-                if (DomainToDomainRegex.IsMatch(firefoxPreferencesFile))
+                if (DomainRegex.IsMatch(firefoxPreferencesFile))
                 {
                     PossibleDefaultHomepage = false;
                     break;
@@ -532,9 +532,9 @@ namespace DynamicWebDisclosure
                 // This matches only where the key, a colon, one space and the quoted value appear
                 // in that exact form in the Preferences JSON text. ".*" stops at a line break.
                 string pattern = "\"homepage\": \"(.*)" + domain + "(.*)\"";
-                Regex DomainToDomainRegex = new Regex(pattern);
+                Regex DomainRegex = new Regex(pattern);
 
-                if (DomainToDomainRegex.IsMatch(chromePreferencesFile))
+                if (DomainRegex.IsMatch(chromePreferencesFile))
                 {
                     PossibleDefaultHomepage = false;
                     break;
@@ -565,9 +565,9 @@ namespace DynamicWebDisclosure
             {
                 // Same layout rule as the homepage pattern, applied to the "search_url" key.
                 string pattern = "\"search_url\": \"(.*)" + domain + "(.*)\"";
-                Regex DomainToDomainRegex = new Regex(pattern);
+                Regex DomainRegex = new Regex(pattern);
 
-                if (DomainToDomainRegex.IsMatch(chromePreferencesFile))
+                if (DomainRegex.IsMatch(chromePreferencesFile))
                 {
                     PossibleDefaultSearch = false;
                     break;
